@@ -24,18 +24,21 @@ public static class Host
         Engine.output = output;
         Engine.Start("00_TitleScreen");
         string line;
-        while (!Engine.quit && (line = input.ReadLine()) != null)
-        {
-            string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0 || words[0].StartsWith("#")) continue;
-            output.WriteLine("> " + string.Join(" ", words));
-            if (words[0] == "inspect") Inspect(output, Name(words.Skip(1)));
-            else if (words[0] == "send")
-                foreach (GameObject go in Named(Name(words.Skip(1).Take(1))))
-                    go.SendMessage(words[2], words.Skip(3).ToArray<object>());
-            else Play(output, int.Parse(words[0]), words.Skip(1));
-        }
+        while (!Engine.quit && (line = input.ReadLine()) != null) Step(line, output);
         if (Engine.quit) output.WriteLine("quit");
+    }
+
+    /// <summary> Carries out one step line. </summary>
+    public static void Step(string line, TextWriter output)
+    {
+        string[] words = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0 || words[0].StartsWith("#")) return;
+        output.WriteLine("> " + string.Join(" ", words));
+        if (words[0] == "inspect") Inspect(output, Name(words.Skip(1)));
+        else if (words[0] == "send")
+            foreach (GameObject go in Named(Name(words.Skip(1).Take(1))))
+                go.SendMessage(words[2], words.Skip(3).ToArray<object>());
+        else Play(output, int.Parse(words[0]), words.Skip(1));
     }
 
     static string Name(IEnumerable<string> words) { return string.Join(" ", words).Replace('_', ' '); }

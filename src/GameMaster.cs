@@ -138,6 +138,7 @@ public class GameMaster : MonoBehaviour
                 playerLives.draw = false;
                 PlayerMovement.draw = false;
                 PlayerTakeDamage.draw = false;
+                DrawHudShadow.draw = false;
                 break;
             case GameState.MENU_OPTIONS:
                 Pausable.isPaused = true;
@@ -145,6 +146,7 @@ public class GameMaster : MonoBehaviour
                 playerLives.draw = false;
                 PlayerMovement.draw = false;
                 PlayerTakeDamage.draw = false;
+                DrawHudShadow.draw = false;
                 // Opened from the main menu it passes false, from anywhere else true.
                 if (gameMaster.previousState == GameState.MENU_MAIN)
                 {
@@ -161,6 +163,7 @@ public class GameMaster : MonoBehaviour
                 playerLives.draw = false;
                 PlayerMovement.draw = false;
                 PlayerTakeDamage.draw = false;
+                DrawHudShadow.draw = false;
                 levelMenuControls.OpenLevelMenu();
                 break;
             case GameState.CREDITS:
@@ -169,6 +172,7 @@ public class GameMaster : MonoBehaviour
                 playerLives.draw = false;
                 PlayerMovement.draw = false;
                 PlayerTakeDamage.draw = false;
+                DrawHudShadow.draw = false;
                 break;
             case GameState.TRANSITIONING:
                 Pausable.isPaused = true;
@@ -176,6 +180,7 @@ public class GameMaster : MonoBehaviour
                 playerLives.draw = false;
                 PlayerMovement.draw = false;
                 PlayerTakeDamage.draw = false;
+                DrawHudShadow.draw = false;
                 break;
             case GameState.RUNNING:
                 Pausable.isPaused = false;
@@ -183,6 +188,7 @@ public class GameMaster : MonoBehaviour
                 playerLives.draw = true;
                 PlayerMovement.draw = true;
                 PlayerTakeDamage.draw = true;
+                DrawHudShadow.draw = true;
                 break;
             case GameState.LOADING_LEVEL:
                 // Not paused while loading. Player controls are locked instead, when a
@@ -196,6 +202,7 @@ public class GameMaster : MonoBehaviour
                 playerLives.draw = false;
                 PlayerMovement.draw = false;
                 PlayerTakeDamage.draw = false;
+                DrawHudShadow.draw = false;
                 break;
         }
     }

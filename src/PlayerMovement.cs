@@ -840,7 +840,7 @@ public class PlayerMovement : Pausable
                     state = State.MOVEMENT_OVERRIDEN;
                     movementOverride = MovementOverride.SPRING;
 
-                    AudioSource.PlayClipAtPoint(bounce, transform.position, (float)GameMaster.gameVolume.gameSFXVolume);
+                    AudioSource.PlayClipAtPoint(bounce, transform.position, GameMaster.gameVolume.gameSFXVolume / 10f);
 
                 }
 

@@ -44,7 +44,7 @@ public class PlayerTakeDamage : MonoBehaviour
         health -= Mathf.Min(damage, health);
 
         // The hit sound plays every time, even on a fatal hit.
-        AudioSource.PlayClipAtPoint(sound, transform.position, (float)GameMaster.gameVolume.gameSFXVolume);
+        AudioSource.PlayClipAtPoint(sound, transform.position, GameMaster.gameVolume.gameSFXVolume / 10f);
 
         mercy = mercyDuration;
 
