@@ -160,18 +160,18 @@ public static class Scenes
         sun.AddComponent<Light>().color = new Color(1f, 0.95f, 0.8f, 1f);
         sun.transform.Rotate(50, -30, 0);
 
-        // The ground's top is y = 0; the hazards fill gaps in it, and a pit lies under the moving platform.
-        Box("Ground", -12, 21.5f, -2, 0, false);
+        // The ground's top is y = 0; the hazards fill gaps in it, and a pit lies left of the start.
+        Box("Ground", -13, -10, -2, 0, false);
+        Box("Ground", -8, 21.5f, -2, 0, false);
         Box("SphereSpring", 21.5f, 22.5f, -0.5f, 0, false).AddComponent<SpringBehaviour>().springPower = 20;
         Box("Ground", 22.5f, 25.5f, -2, 0, false);
         Box("Spikes", 25.5f, 26.5f, -0.5f, 0, false);
         Box("Ground", 26.5f, 29.5f, -2, 0, false);
         Box("Water Damage", 29.5f, 30.5f, -0.5f, 0, false);
-        Box("Ground", 30.5f, 50, -2, 0, false);
-        Box("Ground", 58, 151, -2, 0, false);
-        Box("Left Wall", -13, -12, 0, 12, false);
+        Box("Ground", 30.5f, 151, -2, 0, false);
+        Box("Left Wall", -14, -13, 0, 12, false);
         Box("Right Wall", 150, 151, 0, 12, false);
-        Box("InstantDeathPlane", -12, 150, -9, -7, true);
+        Box("InstantDeathPlane", -14, 151, -9, -7, true);
 
         Box("Recharge Area", -2, 2, 0, 3, true).AddComponent<RechargeFloat>().rechargeRate = 1;
         GameObject pop = new GameObject("Pop");
@@ -197,7 +197,7 @@ public static class Scenes
         passable.GetComponent<BoxCollider>().size = new Vector3(1, 8, 1);
         Box("Passable Box", 42, 46, 2.75f, 3.25f, false).transform.parent = passable.transform;
 
-        GameObject platform = Box("MovingPlatform", 52.5f, 55.5f, -0.5f, 0, false);
+        GameObject platform = Box("MovingPlatform", 52.5f, 55.5f, 3.25f, 3.75f, false);
         platform.AddComponent<Rigidbody>();
         MovingPlatform moving = platform.AddComponent<MovingPlatform>();
         moving.movementType = MovingPlatform.MovementType.LINE;

@@ -67,7 +67,7 @@ static class Game
             bool coast = Math.Abs(dx) <= v * v / 20 + 0.1f && Math.Sign(v) == Math.Sign(dx);
             Do(coast || Math.Abs(dx) < 0.3f ? "1" : dx > 0 ? "1 Horizontal=1" : "1 Horizontal=-1");
         }
-        throw new Exception("did not reach x " + x);
+        throw new Exception("did not reach x " + x + ": " + At + " " + Player.state + " " + Player.velocity);
     }
 
     /// <summary> The screen list's entries of that text or texture name. </summary>
