@@ -282,11 +282,11 @@ public static class Scenes
         GameObject runner = Make("Runner", 0, 1, "Player");
         Movement(runner);
         runner.AddComponent<EndSceneControl>();
-        Box("Ground", -10, 40, -2, 0, false);
+        Box("Ground", -10, 50, -2, 0, false);
         Box("Ender", -4.5f, -3.5f, 0, 4, true);
         Box("Jumper", 7.5f, 8.5f, 0, 4, true);
-        Box("Stopper", 15.5f, 16.5f, 0, 4, true);
-        Box("Inverter", 23.5f, 24.5f, 0, 4, true);
+        Box("Stopper", 23.5f, 24.5f, 0, 4, true);
+        Box("Inverter", 31.5f, 32.5f, 0, 4, true);
         MainCamera();
     }
 
