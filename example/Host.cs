@@ -109,6 +109,7 @@ public static class Host
 
     static string Show(object value)
     {
+        if (value is Material) return value.ToString();
         if (value is UnityEngine.Object) return (UnityEngine.Object)value ? ((UnityEngine.Object)value).name : "None";
         if (value is float) return ((float)value).ToString("0.###", CultureInfo.InvariantCulture);
         if (value is string) return "\"" + value + "\"";
