@@ -221,7 +221,5 @@ namespace UnityEngine
         public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
 
         public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
-
-        internal override Component CopyFor(GameObject owner) { throw new InvalidOperationException(); }
     }
 }
