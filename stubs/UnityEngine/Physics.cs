@@ -186,7 +186,7 @@ namespace UnityEngine
 
             foreach ((Collider t, Collider c) in touching.Where(p => !now.Contains(p)).ToList())
                 if (t.Live && c.Live) Tell("OnTriggerExit", t, c);
-            List<(Collider, Collider)> before = touching.ToList();
+            HashSet<(Collider, Collider)> before = touching;
             touching = new HashSet<(Collider, Collider)>(now);
             foreach ((Collider t, Collider c) in now)
                 Tell(before.Contains((t, c)) ? "OnTriggerStay" : "OnTriggerEnter", t, c);
