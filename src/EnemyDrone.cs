@@ -41,7 +41,7 @@ public class EnemyDrone : Pausable
         else
             animator.speed = 1.0f;
                 
-        if(controller.enabled)
+        if(controller.enabled && !isPaused)
         {
             if(state == EnemyState.WALKING)
             {

@@ -1014,6 +1014,8 @@ public class PlayerMovement : Pausable
         // full checkpoint distance in a way the cloth simulation follows.
         transform.Translate(transform.position - GameMaster.playerTakeDamage.checkpoint); //Sync bandanna simulation movement with character movement
         gameObject.transform.position = GameMaster.playerTakeDamage.checkpoint;
+        state = State.MOVEMENT_OVERRIDEN;
+        movementOverride = MovementOverride.RECOVER;
 
         lockControls = false;
     }

@@ -71,8 +71,10 @@ public class PlayerTakeDamage : MonoBehaviour
     {
 
         health = maxHealth;
-        // Recovery sets 2 s of mercy but does not start the blink coroutine.
+        // Recovery sets 2 s of mercy and restarts the blink coroutine, so only one counts it down.
         mercy = 2;
+        StopAllCoroutines();
+        StartCoroutine(MercyCooldown());
     }
 
     private void OnControllerColliderHit(ControllerColliderHit hit)

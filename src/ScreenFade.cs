@@ -72,11 +72,11 @@ public class ScreenFade : MonoBehaviour {
 			}
 
 			while (alpha != targetAlpha) {
-				alpha -= Mathf.Min(Time.deltaTime / duration,alpha);
-				
 				if (currentSemaphore != semaphore) {
 					break;
 				}
+				
+				alpha -= Mathf.Min(Time.deltaTime / duration,alpha);
 				
 				yield return null;
 			}

@@ -52,6 +52,14 @@ public class WorldTests
         Assert.Equal(3f, Game.Health.health);
         Assert.True(Game.Find("Pellet").activeSelf);
         Assert.InRange(Game.Find("Lightbulb").transform.position.x, 7f, 13f);
+
+        // A death in the pit: no sliding after the respawn, and hurt again once the 2 s of mercy are over.
+        Game.Do("200 Horizontal=-1", "90");
+        Assert.Equal(10f, Game.At.x, 3);
+        Game.Do("100");
+        Assert.Equal(10f, Game.At.x, 3);
+        Game.WalkTo(24);
+        Assert.Contains("sound hit", Game.Do("14 Horizontal=1 Jump", "16 Jump", "60"));
     }
 
     [Fact]
@@ -273,10 +281,11 @@ public class WorldTests
         Game.Level();
         Assert.Single(Game.Shown("hud shadow"));
         Game.Do("1 Return");
-        Vector3 player = Game.At, platform = Game.Find("MovingPlatform").transform.position;
+        Vector3 player = Game.At, platform = Game.Find("MovingPlatform").transform.position, drone = Game.Find("Drone").transform.position;
         Game.Do("60 Horizontal=1");
         Assert.Equal(player, Game.At);
         Assert.Equal(platform, Game.Find("MovingPlatform").transform.position);
+        Assert.Equal(drone, Game.Find("Drone").transform.position);
         Assert.Equal(0f, Game.Get<Animator>("Drone").speed);
         Assert.Empty(Game.Shown("hud shadow"));
         Assert.Empty(Game.Shown("0/3"));
@@ -333,5 +342,14 @@ public class WorldTests
         GameMaster.screenFade.FadeIn(0.5f, Color.black);
         Game.Do("60");
         Assert.Empty(Game.Shown(""));
+
+        // A fade-out that starts the frame after a fade-in ended is drawn.
+        GameMaster.screenFade.FadeOut(0.5f, Color.black);
+        Game.Do("30");
+        GameMaster.screenFade.FadeIn(0.5f, Color.black);
+        Game.Do("29");
+        GameMaster.screenFade.FadeOut(1, Color.black);
+        Game.Do("30");
+        Assert.InRange(Game.Shown("").Single().alpha, 0.4f, 0.6f);
     }
 }

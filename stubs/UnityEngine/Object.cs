@@ -170,6 +170,8 @@ namespace UnityEngine
             if (r.Step()) Engine.routines.Add(r);
         }
 
+        public void StopAllCoroutines() { Engine.routines.RemoveAll(r => r.owner == this); }
+
         public void Invoke(string methodName, float time)
         {
             Engine.invokes.Add(new Invocation { target = this, method = methodName, due = Engine.time + time });
