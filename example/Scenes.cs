@@ -119,6 +119,7 @@ public static class Scenes
         move.maxGrav = 30;
         move.maxFloatTime = 2;
         move.facing = PlayerMovement.Facing.RIGHT;
+        player.transform.Rotate(0, 90, 0);
         move.barIcon = Tex("float icon", 48, 48);
         move.barTexture = Tex("float bar", 1, 16);
         move.barBkg = Tex("float bar back", 200, 24);
@@ -200,7 +201,7 @@ public static class Scenes
         GameObject platform = Box("MovingPlatform", 52.5f, 55.5f, 3.25f, 3.75f, false);
         platform.AddComponent<Rigidbody>();
         MovingPlatform moving = platform.AddComponent<MovingPlatform>();
-        moving.movementType = MovingPlatform.MovementType.LINE;
+        moving.movementType = new[] { MovingPlatform.MovementType.LINE, MovingPlatform.MovementType.CIRCULAR_CLOCKWISE, MovingPlatform.MovementType.PENDULAR }[number - 1];
         moving.speed = 1;
         moving.magnitudeX = 2;
         moving.magnitudeY = 1;
