@@ -49,6 +49,9 @@ static class Game
         return output.ToString().Substring(from);
     }
 
+    /// <summary> From x = 24: a jump that lands on the Spikes at x = 26, then a second. </summary>
+    public static readonly string[] JumpOnSpikesFrom24 = { "14 Horizontal=1 Jump", "16 Jump", "60" };
+
     public static GameObject Find(string name) { return Engine.Objects.First(o => o.name == name); }
     public static T Get<T>(string name) where T : Component { return Find(name).GetComponent<T>(); }
 

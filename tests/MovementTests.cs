@@ -124,7 +124,7 @@ public class MovementTests
 
         Game.Level();
         Game.WalkTo(24);
-        Game.Do("10 Horizontal=1 Jump", "10 Jump", "60");
+        Game.Do(Game.JumpOnSpikesFrom24);
         Assert.Equal(2f, Game.Health.health);
         Assert.True(Game.At.y > 2, Game.At.ToString());
     }

@@ -4,14 +4,12 @@ using Xunit;
 
 public class WorldTests
 {
-    const string JumpOnSpikesFrom24 = "10 Horizontal=1 Jump";
-
     [Fact]
     public void Job8_HazardsCostHealthWithTheHitSoundAndMercyBlinks()
     {
         Game.Level("VolumeSFX=5");
         Game.WalkTo(24);
-        string hit = Game.Do(JumpOnSpikesFrom24, "10 Jump", "60");
+        string hit = Game.Do(Game.JumpOnSpikesFrom24);
         Assert.Contains("sound hit volume 0.5", hit);
         Assert.Equal(2f, Game.Health.health);
         Assert.Equal(190 * 2 / 3f, Game.Shown("health bar").Single().rect.width, 3);
@@ -28,7 +26,7 @@ public class WorldTests
         PlayerLives lives = Game.Get<PlayerLives>("GameMaster");
         int before = lives.lives;
         Game.Health.health = 1;
-        Game.Do(JumpOnSpikesFrom24, "10 Jump", "60");
+        Game.Do(Game.JumpOnSpikesFrom24);
         Assert.Equal("Dying", Game.Get<Animator>("Player").playing);
         Assert.True(Game.Player.lockControls);
         Assert.Equal(before, lives.lives);
@@ -59,7 +57,7 @@ public class WorldTests
         Game.Do("100");
         Assert.Equal(10f, Game.At.x, 3);
         Game.WalkTo(24);
-        Assert.Contains("sound hit", Game.Do("14 Horizontal=1 Jump", "16 Jump", "60"));
+        Assert.Contains("sound hit", Game.Do(Game.JumpOnSpikesFrom24));
     }
 
     [Fact]
