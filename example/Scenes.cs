@@ -217,7 +217,7 @@ public static class Scenes
         Box("Enable Trigger", 75.5f, 76.5f, 0, 4, true).AddComponent<ObjectEnableTrigger>().objects = new[] { bridge };
         GameObject barrier = Box("Barrier", 80, 80.5f, 0, 3, false);
         Box("Disable Trigger", 77.5f, 78.5f, 0, 4, true).AddComponent<ObjectDisableTrigger>().objects = new[] { barrier };
-        Box("Sky Trigger", 83.5f, 84.5f, 0, 4, true).AddComponent<SkycolorChange>().newColor = new Color(0.9f, 0.5f, 0.3f, 1f);
+        Box("Sky Trigger", 83.5f, 84.5f, 0, 4, true).AddComponent<SkyColorChange>().newColor = new Color(0.9f, 0.5f, 0.3f, 1f);
 
         GameObject quest1 = Box("Quest Trigger 1", 87.5f, 88.5f, 0, 4, true);
         quest1.AddComponent<QuestTrigger>().sound = Clip("quest");

@@ -41,7 +41,10 @@ public class EndSceneControl : MonoBehaviour {
 	}
 
 	void End () {
-		GameMaster.GameRestart();
+		if (escaping == false) {
+			escaping = true;
+			GameMaster.GameRestart();
+		}
 	}
 
 	/// <summary>

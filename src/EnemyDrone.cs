@@ -31,7 +31,7 @@ public class EnemyDrone : Pausable
         controller = GetComponent<CharacterController>();
         animator = GetComponent<Animator>();
         damageCollider = GetComponentInChildren<SphereCollider>();
-        physicsLayer = LayerMask.NameToLayer("Enemy");
+        physicsLayer = ~(1 << LayerMask.NameToLayer("Enemy"));
     }
     
     void FixedUpdate()

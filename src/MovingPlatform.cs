@@ -55,8 +55,8 @@ public class MovingPlatform : Pausable
                 break;
             case MovementType.CIRCULAR_CLOCKWISE:
                 progress += speed * Time.deltaTime;
-                if(progress < 1.0f) {
-                    progress += 1;
+                if(progress > 1.0f) {
+                    progress -= 1;
                 }
                 // Sin on x and Cos on y put progress 0 at the top of the ellipse. Each whole unit
                 // of progress is one full revolution.
@@ -65,8 +65,8 @@ public class MovingPlatform : Pausable
                 break;
             case MovementType.CIRCULAR_COUNTERCLOCKWISE:
                 progress -= speed * Time.deltaTime;
-                if(progress > 1.0f) {
-                    progress -= 1;
+                if(progress < 0.0f) {
+                    progress += 1;
                 }
                 newPosition.x = root.x + Mathf.Sin(progress * 2.0f * Mathf.PI) * magnitudeX;
                 newPosition.y = root.y + Mathf.Cos(progress * 2.0f * Mathf.PI) * magnitudeY;

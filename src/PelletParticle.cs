@@ -25,14 +25,18 @@ public class PelletParticle : MonoBehaviour
 	IEnumerator CleanUp()
 	{
 		yield return new WaitForSeconds(3);
-		pitch -= 0.25f;
 		Destroy(gameObject);
+	}
+	
+	void OnDestroy()
+	{
+		// Every pop that goes lowers the pitch, also one destroyed by a scene load.
+		pitch -= 0.25f;
 	}
 	
 	void OnLevelWasLoaded()
 	{
-		// A scene load resets the base pitch, because pops destroyed by the load never run their
-		// decrement.
+		// A scene load resets the base pitch.
 		pitch = 0.5f;
 	}
 }

@@ -42,7 +42,7 @@ public class PlayerAnimation : Pausable {
 			jumpLimit = 0f;
 		}
 
-		animator.SetBool("Jumping",(movement.state == PlayerMovement.State.JUMPING));
+		animator.SetBool("Jumping",(movement.state == PlayerMovement.State.JUMPING) && jumpLimit > 0.1f);
 		animator.SetBool("ClimbingVertical",movement.state == PlayerMovement.State.CLIMBING_VERTICAL);
 		animator.SetBool("ClimbingHorizontal",movement.state == PlayerMovement.State.CLIMBING_HORIZONTAL);
 

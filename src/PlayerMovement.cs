@@ -1012,7 +1012,7 @@ public class PlayerMovement : Pausable
     {
         // Translating by the offset first, then setting the position, moves the character by the
         // full checkpoint distance in a way the cloth simulation follows.
-        transform.Translate(transform.position - GameMaster.playerTakeDamage.checkpoint); //Sync bandanna simulation movement with character movement
+        transform.Translate(GameMaster.playerTakeDamage.checkpoint - transform.position, Space.World); //Sync bandanna simulation movement with character movement
         gameObject.transform.position = GameMaster.playerTakeDamage.checkpoint;
         state = State.MOVEMENT_OVERRIDEN;
         movementOverride = MovementOverride.RECOVER;

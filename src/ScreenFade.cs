@@ -56,13 +56,13 @@ public class ScreenFade : MonoBehaviour {
 			}
 
 			while (alpha != targetAlpha) {
-				// The step is deltaTime/duration, capped to land exactly on the target. For
-				// example, a 2 s fade at 0.02 s per frame takes 100 frames.
-				alpha += Mathf.Min(Time.deltaTime / duration,1f - alpha);
-				
 				if (currentSemaphore != semaphore) {
 					break;
 				}
+				
+				// The step is deltaTime/duration, capped to land exactly on the target. For
+				// example, a 2 s fade at 0.02 s per frame takes 100 frames.
+				alpha += Mathf.Min(Time.deltaTime / duration,1f - alpha);
 				
 				yield return null;
 			}

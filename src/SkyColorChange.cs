@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class SkycolorChange : MonoBehaviour
+public class SkyColorChange : MonoBehaviour
 {
     public Color newColor;
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Object, GameObject, Component, Behaviour, MonoBehaviour and Transform.
+// Stand-in for the Unity engine: Object, GameObject, Component, Behaviour, MonoBehaviour, Transform and Space.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -178,6 +178,8 @@ namespace UnityEngine
         }
     }
 
+    public enum Space { World, Self }
+
     public class Transform : Component, IEnumerable
     {
         internal Vector3 local;
@@ -212,6 +214,7 @@ namespace UnityEngine
         public Vector3 up { get { return rotation * Vector3.up; } }
 
         public void Translate(Vector3 translation) { position += rotation * translation; }
+        public void Translate(Vector3 translation, Space relativeTo) { position += relativeTo == Space.World ? translation : rotation * translation; }
 
         public void Rotate(Vector3 eulerAngles)
         {
