@@ -15,7 +15,7 @@ public class GameOverSceneControl : MonoBehaviour {
 		animator = gameObject.GetComponentInChildren<Animator>();
 		animator.Play("GameOver");
 		// The clip plays after AudioDelay seconds at the music level scaled to 0..1.
-		Invoke("PlayGmaeOverAudio",AudioDelay);
+		Invoke("PlayGameOverAudio",AudioDelay);
 	}
 
 	void Update () {
@@ -26,7 +26,7 @@ public class GameOverSceneControl : MonoBehaviour {
 		}
 	}
 
-	void PlayGmaeOverAudio () {
+	void PlayGameOverAudio () {
 		AudioSource.PlayClipAtPoint(GameOverAudio,Vector3.zero,GameMaster.gameVolume.gameMusicVolume / 10f);
 	}
 }
