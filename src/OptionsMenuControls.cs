@@ -197,7 +197,7 @@ public class OptionsMenuControls : MonoBehaviour
 				}
 				else
 				{
-					state = (OptionsMenuState)(state + 1);
+					state = state + 1;
 					if(state == OptionsMenuState.MAIN_MENU && !returnMainMenuEnabled)
 					{
 						state = OptionsMenuState.VOLUME_MASTER;
@@ -221,7 +221,7 @@ public class OptionsMenuControls : MonoBehaviour
 				}
 				else
 				{
-					state = (OptionsMenuState)(state - 1);
+					state = state - 1;
 				}
 			}
 			

@@ -129,7 +129,7 @@ public class TitleMenuControls : Pausable
 				}
 				else
 				{
-					state = (MainMenuState)(state + 1);
+					state = state + 1;
 				}
 			}
 			else if(inputY > 0 && lastInputY == 0)
@@ -140,7 +140,7 @@ public class TitleMenuControls : Pausable
 				}
 				else
 				{
-					state = (MainMenuState)(state - 1);
+					state = state - 1;
 				}
 			}
 		}
