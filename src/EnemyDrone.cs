@@ -17,7 +17,7 @@ public class EnemyDrone : Pausable
     public float maxSpeed;
     public float gravity;
     public int health;
-    public Vector3 velocity = new Vector3(0.0f, 0.0f, 0.0f);
+    public Vector3 velocity = Vector3.zero;
     public float detectionRange;
     
     private CharacterController controller;

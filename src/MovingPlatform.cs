@@ -29,7 +29,7 @@ public class MovingPlatform : Pausable
         root = transform.position;
         // The inspector progress value seeds gameTime, shifting the phase of LINE and PENDULAR
         // motion between platforms.
-        gameTime = 0.0f + progress;
+        gameTime = progress;
 
         player = null;
         playerMovement = null;

@@ -12,7 +12,6 @@ public class PlayerAnimation : Pausable {
 		animator = GetComponent<Animator>();
 		movement = GameMaster.playerMovement;
 		jumpLimit = 0f;
-		GameMaster.playerAnimation = this;
 	}
 
 	void Update () {
