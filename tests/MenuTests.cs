@@ -12,7 +12,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job1_TitleFadesInIgnoresEarlyInputAndStartLoadsLevelOne()
+    public void TitleFadesInIgnoresEarlyInputAndStartLoadsLevelOne()
     {
         Game.Title();
         Game.Do("60");
@@ -49,7 +49,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job2_OptionsChangeVolumeAndQualityAndReturnToTheGame()
+    public void OptionsChangeVolumeAndQualityAndReturnToTheGame()
     {
         Game.Level();
         Game.Do("1 Return", "1");
@@ -128,7 +128,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job3_LevelSelectLoadsAnUnlockedLevel()
+    public void LevelSelectLoadsAnUnlockedLevel()
     {
         Game.Title("LastLevel=2");
         TitleRow(1);
@@ -164,7 +164,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Job4_ProgressAndVolumesAreReadBackAtTheNextStart()
+    public void ProgressAndVolumesAreReadBackAtTheNextStart()
     {
         Game.Level("LastLevel=0");
         Game.Do("1 Return", "1", "1 Vertical=1", "1", "1 Vertical=1", "1", "1 Horizontal=-1", "1");

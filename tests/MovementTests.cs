@@ -5,7 +5,7 @@ using Xunit;
 public class MovementTests
 {
     [Fact]
-    public void Job5_RunsToMaxSpeedBrakesWhenReversingAndStopsByFriction()
+    public void RunsToMaxSpeedBrakesWhenReversingAndStopsByFriction()
     {
         Game.Level();
         Game.Do("40 Horizontal=1");
@@ -86,7 +86,7 @@ public class MovementTests
     }
 
     [Fact]
-    public void Job6_ClimbsTheLadderAndHangsFromTheBar()
+    public void ClimbsTheLadderAndHangsFromTheBar()
     {
         Game.Level();
         Game.WalkTo(34);
@@ -112,7 +112,7 @@ public class MovementTests
     }
 
     [Fact]
-    public void Job7_SpringLaunchesAndHazardsKnockBack()
+    public void SpringLaunchesAndHazardsKnockBack()
     {
         Game.Level();
         Game.WalkTo(20);
@@ -204,7 +204,7 @@ public class MovementTests
     }
 
     [Fact]
-    public void Job12_CameraLeadsAndHoldsItsHeightDuringAJump()
+    public void CameraLeadsAndHoldsItsHeightDuringAJump()
     {
         Game.Level();
         Transform cam = Game.Find("Main Camera").transform;
@@ -222,7 +222,7 @@ public class MovementTests
     }
 
     [Fact]
-    public void Job13_AnimatorFollowsTheMovementFreezesInPauseAndStepsSound()
+    public void AnimatorFollowsTheMovementFreezesInPauseAndStepsSound()
     {
         Game.Level("VolumeSFX=5");
         Animator animator = Game.Get<Animator>("Player");

@@ -5,7 +5,7 @@ using Xunit;
 public class WorldTests
 {
     [Fact]
-    public void Job8_HazardsCostHealthWithTheHitSoundAndMercyBlinks()
+    public void HazardsCostHealthWithTheHitSoundAndMercyBlinks()
     {
         Game.Level("VolumeSFX=5");
         Game.WalkTo(24);
@@ -35,7 +35,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job9_ADeathRespawnsAtTheLastCheckpointWithALifeLess()
+    public void ADeathRespawnsAtTheLastCheckpointWithALifeLess()
     {
         Game.Level();
         Game.WalkTo(11);
@@ -70,7 +70,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job10_ALossAtNoLivesEndsInGameOverWhichReturnsToTheTitleOnce()
+    public void ALossAtNoLivesEndsInGameOverWhichReturnsToTheTitleOnce()
     {
         Game.Level();
         Game.Get<PlayerLives>("GameMaster").lives = 0;
@@ -86,7 +86,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job11_PelletsScoreHealAndPopAtRisingPitch()
+    public void PelletsScoreHealAndPopAtRisingPitch()
     {
         Game.Level();
         Assert.Single(Game.Shown("0/3"));
@@ -104,7 +104,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job14_DroneTurnsAtTheLedgeAndTheWallAndStopsAtNoHealth()
+    public void DroneTurnsAtTheLedgeAndTheWallAndStopsAtNoHealth()
     {
         Game.Level();
         EnemyDrone drone = Game.Get<EnemyDrone>("Drone");
@@ -146,7 +146,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job15_DarknessFadesTheLightsAndTheCompanionFollowsUntilTheExit()
+    public void DarknessFadesTheLightsAndTheCompanionFollowsUntilTheExit()
     {
         Game.Level();
         Color sun = Game.Get<Light>("Directional Light").color;
@@ -167,7 +167,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job16_TriggersShowTextSwitchObjectsTheSkyAndTheQuest()
+    public void TriggersShowTextSwitchObjectsTheSkyAndTheQuest()
     {
         Game.Level();
         Game.WalkTo(14);
@@ -225,7 +225,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job17_TheCreditsRunnerJumpsStopsAndTurnsRoundAtTheInverter()
+    public void TheCreditsRunnerJumpsStopsAndTurnsRoundAtTheInverter()
     {
         Game.Title();
         Game.Do("130", "1 Return", "1", "1 Vertical=-1", "1", "1 Vertical=-1", "1", "1 Vertical=-1", "1", "1 Return", "130");
@@ -251,7 +251,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job18_CheatCodesAfterFOLHA()
+    public void CheatCodesAfterFOLHA()
     {
         Game.Level();
         Game.Do("1 Alpha7", "1");
@@ -274,7 +274,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job19_PauseFreezesTheWorldAndHidesTheHudAndItsShadow()
+    public void PauseFreezesTheWorldAndHidesTheHudAndItsShadow()
     {
         Game.Level();
         Assert.Single(Game.Shown("hud shadow"));
@@ -296,7 +296,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job20_QualitySetsTheTerrainDetailDistanceAndQCyclesIt()
+    public void QualitySetsTheTerrainDetailDistanceAndQCyclesIt()
     {
         Game.Level();
         Terrain terrain = Game.Get<Terrain>("Terrain");
@@ -310,7 +310,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job21_DecorationsRotateByTheirSpeedsPerSecond()
+    public void DecorationsRotateByTheirSpeedsPerSecond()
     {
         Game.Level();
         Transform windmill = Game.Find("Windmill").transform, spinner = Game.Find("Auto Rotate").transform;
@@ -321,7 +321,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void Job22_WaterTileHandsItselfAndTheCameraToTheWaterAndTheLightDirection()
+    public void WaterTileHandsItselfAndTheCameraToTheWaterAndTheLightDirection()
     {
         Game.Level();
         FluvioWaterBase water = Game.Get<FluvioWaterBase>("Water");
